@@ -489,7 +489,7 @@ public class VALDAVELLoader : MonoBehaviour
                         sw.WriteLine(Localizer.GetLanguage(Localizer.Language.English)[((GameObject)dicts[masterkey][key]).GetComponent<Landfall.TABS.Unit>().Entity.Name]);
                     else if (Localizer.GetLanguage(Localizer.Language.English).ContainsKey(key))
                         sw.WriteLine(Localizer.GetLanguage(Localizer.Language.English)[key]);
-                    else if (!(o is UnitBlueprint) && ((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>() && Localizer.GetLanguage(Localizer.Language.English).ContainsKey(((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>().Entity.Name)) sw.WriteLine(Localizer.GetLanguage(Localizer.Language.English)[((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>().Entity.Name]);
+                    else if (o is GameObject && ((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>() && Localizer.GetLanguage(Localizer.Language.English).ContainsKey(((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>().Entity.Name)) sw.WriteLine(Localizer.GetLanguage(Localizer.Language.English)[((GameObject)dicts[masterkey][key]).GetComponent<CharacterItem>().Entity.Name]);
                 }
                 else
                     if (Localizer.GetLanguage(Localizer.Language.English).ContainsKey(((Faction)dicts[masterkey][key]).Entity.Name))
