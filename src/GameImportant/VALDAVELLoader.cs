@@ -496,9 +496,9 @@ public class VALDAVELLoader : MonoBehaviour
                     sw.WriteLine(Localizer.GetLanguage(Localizer.Language.English)[((Faction)dicts[masterkey][key]).Entity.Name]);
                 if (o is GameObject)
                 {
-                    GameObject blood = (GameObject)o;
-                    var projectile = blood.GetComponentInChildren<TFBGames.Projectile>();
-                    var entity = blood.GetComponentInChildren<IDatabaseEntity>();
+                    GameObject prefab = (GameObject)o;
+                    var projectile = prefab.GetComponentInChildren<TFBGames.Projectile>();
+                    var entity = prefab.GetComponentInChildren<IDatabaseEntity>();
                     if (projectile) sw.WriteLine(projectile.PrefabId);
                     else if (entity != null) sw.WriteLine(entity.Entity.GUID.m_ID);
                 }
