@@ -25,7 +25,7 @@ public class VALDAVELLoader : MonoBehaviour
     {
         if (dicts.Keys.Count > 0)
         {
-            if (!System.IO.Directory.Exists("史莱姆的粘液")) Directory.CreateDirectory("史莱姆的粘液");
+            if (!Directory.Exists("史莱姆的粘液")) Directory.CreateDirectory("史莱姆的粘液");
             PrintComponents();
             PrintSDicPart("weapons", "Weapons.txt");
             PrintSDicPart("clothes", "Clothes.txt");
@@ -72,7 +72,7 @@ public class VALDAVELLoader : MonoBehaviour
         GenDicts();
         PrintSDic();
 
-        PinaCollada pCollada = new PinaCollada();
+        new PinaCollada();
     }
     public static LandfallUnitDatabase db
     {
@@ -454,7 +454,6 @@ public class VALDAVELLoader : MonoBehaviour
             foreach (var i in dicts["bases"])
             {
                 GameObject prefab = (GameObject)i.Value;
-                var name = i.Key;
                 var ID = dicts["bases"].Values.ToList().IndexOf(prefab);
                 sw.WriteLine(ID);
                 sw.WriteLine(prefab.name);
@@ -537,8 +536,6 @@ public class VALDAVELLoader : MonoBehaviour
 
     public static object GetSDicByIndex(string masterkey, int index)
     {
-        var entry = dicts[masterkey].Values.ToList()[index];
-        if (entry != null) return entry;
-        else return null;
+        return dicts[masterkey].Values.ToList()[index];
     }
 }
