@@ -26,7 +26,7 @@ public class VALDAVELLoader : MonoBehaviour
         if (dicts.Keys.Count > 0)
         {
             if (!Directory.Exists("史莱姆的粘液")) Directory.CreateDirectory("史莱姆的粘液");
-            PrintComponents();
+            PrintBaseNames();
             PrintSDicPart("weapons", "Weapons.txt");
             PrintSDicPart("clothes", "Clothes.txt");
             PrintSDicPart("moves", "Moves.txt");
@@ -446,7 +446,7 @@ public class VALDAVELLoader : MonoBehaviour
         return null;
     }
 
-    private StreamWriter PrintComponents()
+    private StreamWriter PrintBaseNames()
     {
         if (!File.Exists(Path.Combine("史莱姆的粘液", "t.txt")))
         {
